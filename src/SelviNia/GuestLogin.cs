@@ -1,0 +1,289 @@
+using UnityEngine;
+using RestSharp;
+using RestSharp.Deserializers;
+using System;
+using System.IO.Compression;
+
+namespace SelviNia{
+	public class GuestLogin {
+		
+		public DrabeRa parent;
+		public string deviceId;
+		public string appId;
+		public AAResult result;
+		public bool requestCompleted;
+		
+		public string MEMBER_SOURCE_STR = "GUEST";
+		
+		public GuestLogin(){
+		}
+		public void login(){
+			try{
+				this.deviceId = SystemInfo.deviceUniqueIdentifier;
+				
+				if (ServiceInit.session == null){
+					ServiceInit si = new ServiceInit();
+
+					si.login(new DrabeRaDelegate(this.startLogin));
+				}else{
+					startLogin(null);
+				}
+				
+			}catch(Exception ex){
+				Debug.Log(ex.StackTrace);
+				requestCompleted = true;
+			}
+		}
+		public void startLogin(AAResult logresult){
+			if (ServiceInit.session == null){
+				requestCompleted = true;
+				return;
+			}
+	
+			try{
+				
+
+	
+				string resource = "/member?filter=deviceid%3D%22" +this.deviceId + "%22%20AND%20isGuest%3D%22Y%22";
+				
+				object[] obj =  RequestService.serveRequest(resource, RestSharp.Method.GET);
+				
+				IRestClient client = (RestSharp.RestClient)obj[0];
+				RestRequest request = (RestRequest)obj[1];
+				
+				client.ExecuteAsync(request, response => {
+					checkDeviceCallback(response);	
+				});
+			}catch(Exception ex){
+				Debug.Log(ex.StackTrace);
+				requestCompleted = true;
+			}
+		}
+		
+		public void checkDeviceCallback(IRestResponse response){
+			try{
+				JsonDeserializer des = new JsonDeserializer();
+
+				RecordMember result = des.Deserialize<RecordMember>(response);
+				
+				Member member=null;
+				
+				if ((result!=null) && (result.record != null) && (result.record.Count > 0)){
+					member = result.record[0];	
+				}
+				
+				if ((member!= null) && (member.deviceid!= null) && (member.aaid!= null)){
+					this.result = new AAResult();
+					this.result.value.Add("AAid", member.aaid);
+					this.result.value.Add("displayName", member.displayName != null?member.displayName:string.Empty);
+
+                    bool needUpdate= false;
+                    if ((member.appid == null) || !member.appid.Contains(appId)){
+                        member.appid = StringUtil.appendString(member.appid,appId,",");
+                        needUpdate = true;
+                    }
+					
+					ServiceInit.member = member;
+					requestCompleted = true;
+
+                    if (needUpdate){
+                        updateMember(member);
+                    }
+					insertAccessLog(member.aaid,DateTime.Now);
+
+				}else{
+					getRunnerNumber();	
+				}
+				
+			}catch(Exception ex){
+				Debug.Log(ex.StackTrace);
+				requestCompleted = true;
+			}
+		}
+		
+		public void getRunnerNumber(){
+			try{
+				string resource = "/runnum";
+				
+				object[] obj =  RequestService.serveRequest(resource, RestSharp.Method.GET);
+				
+				IRestClient client = (RestSharp.RestClient)obj[0];
+				RestRequest request = (RestRequest)obj[1];
+				
+				client.ExecuteAsync(request, response => {
+					getRunnerCallback(response);	
+				});
+				
+			}catch(Exception ex){
+				Debug.Log(ex.StackTrace);
+				requestCompleted = true;
+			}
+		}
+		public void getRunnerCallback(IRestResponse response){
+			try{
+				JsonDeserializer des = new JsonDeserializer();
+
+				RecordRunnum result = des.Deserialize<RecordRunnum>(response);
+			
+				Runnum obj = result.record[0];
+			
+				int runNumber = Convert.ToInt32(obj.count)+1;
+			
+				obj.id = "1";
+				obj.count = runNumber;
+			
+				updateRunnum(obj);
+			
+				string checkDigit = generaterCheckDigit(this.deviceId).ToString();
+
+				string newAAID = checkDigit + runNumber.ToString();
+				
+				this.result = new AAResult();
+				this.result.value.Add("AAid", newAAID);
+			
+				this.result.value.Add("displayName", "Guest");
+				
+				Member member = new Member();
+				member.aaid = newAAID;
+                member.email = string.Empty;
+				member.pwd = string.Empty;
+				member.deviceid = this.deviceId;
+				member.chkdigit = checkDigit;
+				member.appid = appId;
+				member.year = DateTime.Now.ToString("yyyy");
+				member.isGuest = "Y";
+				member.displayName = "Guest";
+				member.location = this.parent.location;
+				member.ip = this.parent.extIP;
+				member.country = this.parent.country;
+				member.membersource = MEMBER_SOURCE_STR;
+				
+				ServiceInit.member = member;
+				
+				requestCompleted = true;
+				
+				insertMember(member);
+				insertAccessLog(newAAID,DateTime.Now);
+			}catch(Exception ex){
+				Debug.Log(ex.StackTrace);
+				requestCompleted = true;	
+			}
+			
+		}
+		public void updateRunnum(Runnum runnumber){
+			try{
+				String resource = "/runnum";
+				
+				object[] obj =  RequestService.serveRequest(resource, RestSharp.Method.PUT);
+				
+				IRestClient client = (RestSharp.RestClient)obj[0];
+				RestRequest request = (RestRequest)obj[1];
+
+				request.AddBody(runnumber);
+				
+				client.ExecuteAsync(request, response => {
+					updateRunnumCallback(response);	
+				});
+				
+			}catch(Exception ex){
+				Debug.Log(ex.StackTrace);
+				requestCompleted = true;
+			}
+		}
+		public void updateRunnumCallback(IRestResponse response){
+			Debug.Log("updateRunNumCallback "+ response.Content);
+		}
+		
+		public void updateMember(Member member){
+			try{
+				String resource = "/member";
+				
+				object[] obj =  RequestService.serveRequest(resource, RestSharp.Method.PUT);
+				
+				IRestClient client = (RestSharp.RestClient)obj[0];
+				RestRequest request = (RestRequest)obj[1];
+
+				request.AddBody(member);
+				
+				client.ExecuteAsync(request, response => {
+					updateMemberCallback(response);	
+				});
+				
+			}catch(Exception ex){
+				Debug.Log(ex.StackTrace);
+				requestCompleted = true;
+			}
+		}
+		public void updateMemberCallback(IRestResponse response){
+			
+		}
+		public void insertAccessLog(string aa_id, DateTime datetime){
+			try{
+				
+				String resource = "/access_log";
+				
+				object[] obj =  RequestService.serveRequest(resource, RestSharp.Method.POST);
+				
+				IRestClient client = (RestSharp.RestClient)obj[0];
+				RestRequest request = (RestRequest)obj[1];
+
+				AccessLog accessLog = new AccessLog();
+				accessLog.aaid = aa_id;
+				accessLog.lastlogin = datetime.ToString("yyyy-MM-dd HH:mm:ss");
+				accessLog.appid = this.appId;
+				accessLog.deviceid = this.deviceId;
+				
+				accessLog.platform = string.Empty;
+				
+				accessLog.platform = "ANDROID";
+				
+				request.AddBody(accessLog);
+				
+				client.ExecuteAsync(request, response => {
+					insertAccessLogCallback(response);	
+				});
+				
+			}catch(Exception ex){
+				Debug.Log(ex.StackTrace);
+				requestCompleted = true;	
+			}	
+		}
+		public void insertAccessLogCallback(IRestResponse response){
+			
+		}
+		public void insertMember(Member data){
+			try{
+				String resource = "/member";
+				
+				object[] obj = RequestService.serveRequest(resource, RestSharp.Method.POST);
+				
+				IRestClient client = (RestSharp.RestClient)obj[0];
+				RestRequest  request = (RestRequest)obj[1];
+
+				request.AddBody(data);
+				
+				client.ExecuteAsync(request, response => {
+						insertMemberCallback(response);
+				});
+				
+			 }catch(Exception ex){
+				Debug.Log(ex.StackTrace);
+				throw ex;
+			 }
+	    }
+		public void insertMemberCallback(IRestResponse response){
+			Debug.Log("insertMemberCallback " + response.Content);
+			
+		}
+		
+		public static string generaterCheckDigit(string idWithoutCheckdigit){
+
+			System.Random _rdm = new System.Random(); 
+
+			string sCheckDigit = _rdm.Next(1000).ToString("D3");
+
+		    return sCheckDigit;
+		}
+		
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class changechild : MonoBehaviour {
+	public changechild()
+	{}
+
+	
+	void OnTriggerEnter2D (Collider2D other) 
+	{
+	}
+}
