@@ -11,6 +11,11 @@ public class GoogleMobileAdsManager : MonoBehaviour {
 	private BannerView bannerView;
 	private InterstitialAd interstitial;
 
+	void Start()
+	{
+		RequestBanner();
+	}
+
 	private void RequestBanner()
 	{
 		string adUnitId = "INSERT_ANDROID_BANNER_AD_UNIT_ID_HERE";

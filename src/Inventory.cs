@@ -20,5 +20,24 @@ public class Inventory : MonoBehaviour, IHasChanged {
 	{
 		System.Text.StringBuilder builder = new System.Text.StringBuilder();
 		builder.Append ("   -   ");
+		// Each slot's piece is its first child.
+		for (int i = 0; i < slots.childCount; i++)
+		{
+			Transform slot = slots.GetChild (i);
+			if (slot.childCount > 0)
+			{
+				builder.Append (slot.GetChild (0).name);
+				builder.Append ("   -   ");
+			}
+		}
+		inventoryText.text = builder.ToString ();
 	}
+}
+
+/// <summary>
+/// Told by Slot and Slot1, through ExecuteEvents.ExecuteHierarchy, when a piece is dropped.
+/// </summary>
+public interface IHasChanged : IEventSystemHandler
+{
+	void HasChanged ();
 }

@@ -8,7 +8,7 @@ public class MainMenu : MonoBehaviour
         Application.LoadLevel("selectionMenu");
         Debug.Log("Next menu");
     }	
-	public AppAsia appasia;
+	public DrabeRa appasia;
 	/// <summary>
 	/// Started automatically from Start. The result arrives later in playAsGuestCallback.
 	/// </summary>

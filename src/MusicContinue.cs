@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-public class MusicContinue : MonoBehaviour {
+public partial class MusicContinue : MonoBehaviour {
 
 	public AudioClip[] musicClip;
 	int index;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace SelviNia{
 	public class IPLocation{
 		public IPLocation(){
@@ -85,5 +87,43 @@ namespace SelviNia{
 
 		public int duration { get; set; }
 		
+	}
+	
+	public class Runnum{
+		public Runnum(){
+		}
+		
+		public string id {get;set;}
+		
+		public int count {get;set;}
+	}
+	
+	public class RecordMember{
+		public RecordMember(){
+		}
+		
+		public List<Member> record {get;set;}
+	}
+	
+	public class RecordRunnum{
+		public RecordRunnum(){
+		}
+		
+		public List<Runnum> record {get;set;}
+	}
+	
+	public class AccessLog{
+		public AccessLog(){
+		}
+		
+		public string aaid {get;set;}
+		
+		public string lastlogin {get;set;}
+		
+		public string appid {get;set;}
+		
+		public string deviceid {get;set;}
+		
+		public string platform {get;set;}
 	}
 }

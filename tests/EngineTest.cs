@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in, PlayerPrefs and the account session are shared by every test.
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+/// <summary>Each test starts with an empty scene and PlayerPrefs, and reads what the scripts log.</summary>
+public abstract class EngineTest : IDisposable
+{
+	protected readonly StringWriter log = new StringWriter ();
+	private readonly TextWriter console = Console.Out;
+
+	protected EngineTest ()
+	{
+		Engine.Clear ();
+		PlayerPrefs.DeleteAll ();
+		Console.SetOut (TextWriter.Synchronized (log));
+	}
+
+	public void Dispose ()
+	{
+		Console.SetOut (console);
+	}
+
+	protected static void Frames (int count)
+	{
+		for (int i = 0; i < count; i++) Engine.Step ();
+	}
+
+	/// <summary>Steps frames, a little apart, until the condition holds (for callbacks from the network).</summary>
+	protected static void Until (Func<bool> condition)
+	{
+		for (int i = 0; i < 1000 && !condition (); i++)
+		{
+			Engine.Step ();
+			Thread.Sleep (5);
+		}
+		Assert.True (condition ());
+	}
+
+	/// <summary>Runs a click, then steps until the log has the marker after it; gives the log since the click.</summary>
+	protected string Press (Action click, string marker)
+	{
+		int start = log.ToString ().Length;
+		click ();
+		Until (() => log.ToString ().IndexOf (marker, start) >= 0);
+		return log.ToString ().Substring (start);
+	}
+}
