@@ -78,7 +78,7 @@ public static class Program
 	}
 
 	// Drag and drop as the event system sends it: begin, drag to the slot, drop on it, end.
-	private static void Drag (GameObject piece, GameObject slot)
+	public static void Drag (GameObject piece, GameObject slot)
 	{
 		Console.WriteLine ("Drag piece " + piece.name + " to slot " + slot.name);
 		PointerEventData eventData = new PointerEventData ();

@@ -117,6 +117,7 @@ public static class Scenes
 			piece.transform.position = level.homes[digit].transform.position;
 			piece.AddComponent<Image> ();
 			piece.AddComponent<CanvasGroup> ();
+			piece.AddComponent<Collider2D> ();
 			piece.AddComponent<DragHandler> ();
 			cubes.Add (level.homes[digit].transform);
 		}

@@ -176,7 +176,7 @@ public class AccountTests : EngineTest, IClassFixture<AccountServerFixture>
 	{
 		Environment.SetEnvironmentVariable ("DRABERA_URL", "http://127.0.0.1:" + AccountServerFixture.FreePort ());
 		Panel ();
-		Assert.Contains ("DrabeRa.loginAsGuest isloggedin? :False", log.ToString ());
+		Assert.Contains ("DrabeRa.loginAsGuest isloggedin? :False", Log ());
 		Assert.Equal ("", PlayerPrefs.GetString ("AAID"));
 		Assert.Contains ("DrabeRa.loginDrabeRa failed", Press (panel.loginDrabeRa, "DrabeRa.loginDrabeRa failed"));
 		Assert.Contains ("DrabeRa.changeNameCallBack failedNot logged in", Press (panel.changeDisplayName, "DrabeRa.changeNameCallBack failed"));

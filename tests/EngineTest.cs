@@ -10,19 +10,27 @@ using Xunit;
 /// <summary>Each test starts with an empty scene and PlayerPrefs, and reads what the scripts log.</summary>
 public abstract class EngineTest : IDisposable
 {
-	protected readonly StringWriter log = new StringWriter ();
+	private readonly StringWriter log = new StringWriter ();
+	private readonly TextWriter synchronizedLog;
 	private readonly TextWriter console = Console.Out;
 
 	protected EngineTest ()
 	{
 		Engine.Clear ();
 		PlayerPrefs.DeleteAll ();
-		Console.SetOut (TextWriter.Synchronized (log));
+		synchronizedLog = TextWriter.Synchronized (log);
+		Console.SetOut (synchronizedLog);
 	}
 
 	public void Dispose ()
 	{
 		Console.SetOut (console);
+	}
+
+	// What the scripts have logged; the account classes log from other threads.
+	protected string Log ()
+	{
+		lock (synchronizedLog) return log.ToString ();
 	}
 
 	protected static void Frames (int count)
@@ -44,9 +52,9 @@ public abstract class EngineTest : IDisposable
 	/// <summary>Runs a click, then steps until the log has the marker after it; gives the log since the click.</summary>
 	protected string Press (Action click, string marker)
 	{
-		int start = log.ToString ().Length;
+		int start = Log ().Length;
 		click ();
-		Until (() => log.ToString ().IndexOf (marker, start) >= 0);
-		return log.ToString ().Substring (start);
+		Until (() => Log ().IndexOf (marker, start) >= 0);
+		return Log ().Substring (start);
 	}
 }
