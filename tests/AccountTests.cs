@@ -82,12 +82,13 @@ public class AccountTests : EngineTest, IClassFixture<AccountServerFixture>
 	[Fact]
 	public void GuestGetsANewAAIDOnANewDeviceAndTheSameOneAfter ()
 	{
+		int run = (int)server.tables["runnum"][0]["count"] + 1;
 		Scenes.MainMenu ();
 		Until (() => PlayerPrefs.GetString ("AAID") != "");
 		string aaid = PlayerPrefs.GetString ("AAID");
-		Assert.Matches ("^[0-9]{3}" + server.tables["runnum"][0]["count"] + "$", aaid);
+		Assert.Matches ("^[0-9]{3}" + run + "$", aaid);
 		Assert.Equal ("Guest", PlayerPrefs.GetString ("PlayerDisplayName"));
-		Until (() => Rows ("member", "aaid", aaid).Length == 1 && Rows ("access_log", "aaid", aaid).Length == 1);
+		Until (() => Rows ("member", "aaid", aaid).Length == 1 && Rows ("access_log", "aaid", aaid).Length == 1 && Rows ("runnum", "count", run.ToString ()).Length == 1);
 
 		Engine.Clear ();
 		PlayerPrefs.DeleteAll ();
