@@ -46,43 +46,45 @@ namespace SelviNia{
 		}
 		
 		public void loginMember(string appId, string email, string pwd, DrabeRaDelegate callback){
-			loginMember(appId, email, pwd, "AA", callback);
+			startMemberLogin(appId, callback).login(email, pwd);
 		}
 		
-		private void loginMember(string appId, string email, string pwd, string memberSource, DrabeRaDelegate callback){
+		private MemberLogin startMemberLogin(string appId, DrabeRaDelegate callback){
 			MemberLogin memberLogin = new MemberLogin();
 			memberLogin.parent = this;
 			memberLogin.appid = appId;
-			memberLogin.MEMBER_SOURCE_STR = memberSource;
 			whenCompleted(() => memberLogin.requestCompleted, () => memberLogin.result, callback);
-			memberLogin.login(email, pwd);
+			return memberLogin;
 		}
 		
 		public void signUpMember(string appId, string email, string pwd, DrabeRaDelegate callback){
-			signUpMember(appId, email, pwd, "AA", callback);
+			startMemberSignUp(appId, callback).signup(email, pwd);
 		}
 		
-		private void signUpMember(string appId, string email, string pwd, string memberSource, DrabeRaDelegate callback){
+		private MemberSignUp startMemberSignUp(string appId, DrabeRaDelegate callback){
 			MemberSignUp memberSignUp = new MemberSignUp();
 			memberSignUp.parent = this;
 			memberSignUp.appid = appId;
-			memberSignUp.MEMBER_SOURCE_STR = memberSource;
 			whenCompleted(() => memberSignUp.requestCompleted, () => memberSignUp.result, callback);
-			memberSignUp.signup(email, pwd);
+			return memberSignUp;
 		}
 		
 		// Signs in through the community, then finds its e-mail as a member of that source, or creates
 		// the member, with the community's id in the password's place.
 		public void loginFromCommunity(string appId, string communityAppId, string loginType, DrabeRaDelegate callback){
 			FacebookAccount account = FacebookSignIn.logIn(communityAppId);
-			loginMember(appId, account.email, account.id, loginType, result => {
+			MemberLogin memberLogin = startMemberLogin(appId, result => {
 				object error;
 				if (result.value.TryGetValue("Error", out error) && "Incorrect login information".Equals(error)){
-					signUpMember(appId, account.email, account.id, loginType, callback);
+					MemberSignUp memberSignUp = startMemberSignUp(appId, callback);
+					memberSignUp.MEMBER_SOURCE_STR = loginType;
+					memberSignUp.signup(account.email, account.id);
 				}else{
 					callback(result);
 				}
 			});
+			memberLogin.MEMBER_SOURCE_STR = loginType;
+			memberLogin.login(account.email, account.id);
 		}
 		
 		public void changeDisplayName(string displayName, DrabeRaDelegate callback){

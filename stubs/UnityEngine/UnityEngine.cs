@@ -35,9 +35,7 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad (Object obj)
 		{
-			Transform root = ((GameObject)obj).transform;
-			while (!ReferenceEquals (root.parentTransform, null)) root = root.parentTransform;
-			root.gameObject.kept = true;
+			((GameObject)obj).root.kept = true;
 		}
 
 		/// <summary>Copies a GameObject with its children and its components' field values into the scene.</summary>
@@ -75,13 +73,15 @@ namespace UnityEngine
 		}
 
 		// Part of the running scene: not destroyed, and not under a prefab (an asset outside the scene).
-		internal bool live
+		internal bool live { get { return !destroyed && !root.asset; } }
+
+		internal GameObject root
 		{
 			get
 			{
-				Transform root = transform;
-				while (!ReferenceEquals (root.parentTransform, null)) root = root.parentTransform;
-				return !destroyed && !root.gameObject.asset;
+				Transform top = transform;
+				while (!ReferenceEquals (top.parentTransform, null)) top = top.parentTransform;
+				return top.gameObject;
 			}
 		}
 
