@@ -5,6 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using SelviNia;
+using AssemblyCSharp;
 
 public class Level
 {
@@ -32,12 +33,14 @@ public static class Scenes
 	public static MainMenu mainMenu;
 	public static unlockSetting[] levelButtons;
 	public static Level level;
+	public static LoginPanel loginPanel;
 
 	public static void Build (string name)
 	{
 		if (name == "Music") Music ();
 		else if (name == "MainMenu") mainMenu = MainMenu ();
 		else if (name == "selectionMenu") levelButtons = SelectionMenu ();
+		else if (name == "LoginPanel") loginPanel = LoginPanel ();
 		else level = Level (name);
 	}
 
@@ -62,6 +65,17 @@ public static class Scenes
 		swipe.Slide1 = new GameObject ("Slide1");
 		swipe.Slide2 = new GameObject ("Slide2");
 		return mainMenu;
+	}
+
+	// The account panel: one object with LoginPanel, its DrabeRa and the InputFields that its buttons read.
+	public static LoginPanel LoginPanel ()
+	{
+		GameObject panel = new GameObject ("LoginPanel");
+		LoginPanel loginPanel = panel.AddComponent<LoginPanel> ();
+		loginPanel.drabera = panel.AddComponent<DrabeRa> ();
+		foreach (string field in new[] { "loginEmail", "loginPwd", "signupEmail", "signupPwd", "displayName" })
+			SetField (loginPanel, field, panel.AddComponent<InputField> ());
+		return loginPanel;
 	}
 
 	public static unlockSetting[] SelectionMenu ()

@@ -7,7 +7,6 @@ using AssemblyCSharp;
 using Facebook;
 using SelviNia;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The stand-in account server on a free loopback port, which the game is pointed at.</summary>
@@ -53,14 +52,7 @@ public class AccountTests : EngineTest, IClassFixture<AccountServerFixture>
 	// The panel's Start signs in as guest; the member buttons are pressed after its callback.
 	private void Panel ()
 	{
-		GameObject loginPanel = new GameObject ("LoginPanel");
-		panel = loginPanel.AddComponent<LoginPanel> ();
-		panel.drabera = loginPanel.AddComponent<DrabeRa> ();
-		panel.loginEmail = loginPanel.AddComponent<InputField> ();
-		panel.loginPwd = new GameObject ("Password").AddComponent<InputField> ();
-		panel.signupEmail = panel.loginEmail;
-		panel.signupPwd = panel.loginPwd;
-		panel.displayName = new GameObject ("DisplayName").AddComponent<InputField> ();
+		panel = Scenes.LoginPanel ();
 		Press (Engine.Step, "loginAsGuest isloggedin as guest");
 	}
 
@@ -72,8 +64,8 @@ public class AccountTests : EngineTest, IClassFixture<AccountServerFixture>
 	private string SignUp (string email, string pwd)
 	{
 		Panel ();
-		panel.loginEmail.text = email;
-		panel.loginPwd.text = pwd;
+		panel.signupEmail.text = panel.loginEmail.text = email;
+		panel.signupPwd.text = panel.loginPwd.text = pwd;
 		string result = Press (panel.signupDrabeRa, "DrabeRa.signupAACallBack  isloggedin as guest");
 		Until (() => Rows ("member", "email", email).Length > 0);
 		return result;
@@ -162,6 +154,19 @@ public class AccountTests : EngineTest, IClassFixture<AccountServerFixture>
 		Press (panel.loginFB, "DrabeRa.loginFBCallBack  displayName");
 		Assert.Equal (aaid, PlayerPrefs.GetString ("AAID"));
 		Assert.Single (Rows ("member", "email", FacebookSignIn.email));
+	}
+
+	[Fact]
+	public void ThePanelStartPressesEachButtonAfterTypingItsValues ()
+	{
+		string email = "eve" + Guid.NewGuid ().ToString ("N") + "@mail.test";
+		Program.Main (new[] { "panel", "signupDrabeRa", email, "secret", "signupDrabeRa", email, "secret", "loginDrabeRa", email, "wrong" });
+		string log = Log ();
+		int guest = log.IndexOf ("DrabeRa.loginAsGuest displayName");
+		int signedUp = log.IndexOf ("DrabeRa.signupAACallBack  displayName" + email.Split ('@')[0]);
+		int used = log.IndexOf ("DrabeRa.signupAACallBack failedEmail address has already been used");
+		int refused = log.IndexOf ("DrabeRa.loginDrabeRa failedIncorrect login information");
+		Assert.True (0 <= guest && guest < signedUp && signedUp < used && used < refused, log);
 	}
 
 	[Fact]
