@@ -38,13 +38,13 @@ public abstract class EngineTest : IDisposable
 		for (int i = 0; i < count; i++) Engine.Step ();
 	}
 
-	/// <summary>Steps frames, a little apart, until the condition holds (for callbacks from the network).</summary>
-	protected static void Until (Func<bool> condition)
+	/// <summary>Steps up to count frames, sleep ms apart (for callbacks from the network), until the condition holds.</summary>
+	protected static void Until (Func<bool> condition, int count = 1000, int sleep = 5)
 	{
-		for (int i = 0; i < 1000 && !condition (); i++)
+		for (int i = 0; i < count && !condition (); i++)
 		{
 			Engine.Step ();
-			Thread.Sleep (5);
+			Thread.Sleep (sleep);
 		}
 		Assert.True (condition ());
 	}

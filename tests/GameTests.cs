@@ -14,10 +14,10 @@ public class GameTests : EngineTest
 		return level;
 	}
 
+	// Game time only: up to a minute of frames, with no wait between them.
 	private static void StepUntil (Func<bool> condition)
 	{
-		for (int i = 0; i < 3000 && !condition (); i++) Engine.Step ();
-		Assert.True (condition ());
+		Until (condition, 3000, 0);
 	}
 
 	// Steps until the memorise countdown is over and pieces may be placed.
