@@ -5,10 +5,16 @@ using UnityEngine;
 
 public class screenmanager : MonoBehaviour {
 	private float ratio;
-	private float x = Screen.width;
-	private float y = Screen.height;
+	private float x;
+	private float y;
 	
 	public screenmanager(){
+	}
+	
+	// The screen can't be read while the component is constructed, so it is read at start.
+	void Start () {
+		x = Screen.width;
+		y = Screen.height;
 	}
 	
 	void Update () {

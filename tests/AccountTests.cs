@@ -1,7 +1,10 @@
+extern alias RestSharpPackage;
+
 using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using AssemblyCSharp;
 using Facebook;
@@ -104,6 +107,48 @@ public class AccountTests : EngineTest, IClassFixture<AccountServerFixture>
 		string again = Press (panel.signupDrabeRa, "DrabeRa.signupAACallBack failed");
 		Assert.Contains ("Email address has already been used", again);
 		Assert.Single (Rows ("member", "email", email));
+	}
+
+	// A sign-up of a new e-mail, as it goes on from the run number that it has read.
+	private MemberSignUp SignUpFrom (RestSharpPackage::RestSharp.IRestResponse runNumber)
+	{
+		MemberSignUp signUp = new MemberSignUp { parent = panel.drabera, appid = "com.test.power2048" };
+		foreach (string field in new[] { "email", "pwd" })
+			typeof (MemberSignUp).GetField (field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue (signUp, "gil" + Guid.NewGuid ().ToString ("N") + "@mail.test");
+		signUp.getRunNumCallback (runNumber);
+		return signUp;
+	}
+
+	private static RestSharpPackage::RestSharp.IRestResponse RunNumber ()
+	{
+		object[] obj = RequestService.serveRequest ("/runnum", RestSharpPackage::RestSharp.Method.GET);
+		return ((RestSharpPackage::RestSharp.RestClient)obj[0]).Execute ((RestSharpPackage::RestSharp.RestRequest)obj[1]);
+	}
+
+	[Fact]
+	public void TwoSignUpsThatReadTheSameRunNumberGetTwoNumbers ()
+	{
+		Panel ();
+		RestSharpPackage::RestSharp.IRestResponse runNumber = RunNumber ();
+		MemberSignUp first = SignUpFrom (runNumber), second = SignUpFrom (runNumber);
+		Until (() => first.requestCompleted && second.requestCompleted);
+		Assert.NotEqual (first.aaid.Substring (3), second.aaid.Substring (3));
+	}
+
+	[Fact]
+	public void ASignUpThatTheServerRefusesFails ()
+	{
+		Panel ();
+		RestSharpPackage::RestSharp.IRestResponse runNumber = RunNumber ();
+		// The server was restarted and no longer knows the session.
+		ServiceInit.session = "restarted";
+		panel.signupEmail.text = "fay" + Guid.NewGuid ().ToString ("N") + "@mail.test";
+		Assert.Contains ("DrabeRa.signupAACallBack failedUnauthorized", Press (panel.signupDrabeRa, "DrabeRa.signupAACallBack failed"));
+
+		MemberSignUp signUp = SignUpFrom (runNumber);
+		Until (() => signUp.requestCompleted);
+		Assert.Equal ("Failed", signUp.result.value["Status"]);
+		Assert.False (panel.drabera.isLoggedIn ());
 	}
 
 	[Fact]

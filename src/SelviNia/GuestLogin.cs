@@ -78,7 +78,7 @@ namespace SelviNia{
 					this.result.value.Add("displayName", member.displayName != null?member.displayName:string.Empty);
 
                     bool needUpdate= false;
-                    if ((member.appid == null) || !member.appid.Contains(appId)){
+                    if ((member.appid == null) || Array.IndexOf(member.appid.Split(','), appId) < 0){
                         member.appid = StringUtil.appendString(member.appid,appId,",");
                         needUpdate = true;
                     }
@@ -132,7 +132,11 @@ namespace SelviNia{
 				obj.id = "1";
 				obj.count = runNumber;
 			
-				updateRunnum(obj);
+				if (updateRunnum(obj) == System.Net.HttpStatusCode.NotFound){
+					// Another login took this number after it was read: read the count again.
+					getRunnerNumber();
+					return;
+				}
 			
 				string checkDigit = generaterCheckDigit(this.deviceId).ToString();
 
@@ -160,8 +164,6 @@ namespace SelviNia{
 				
 				ServiceInit.member = member;
 				
-				requestCompleted = true;
-				
 				insertMember(member);
 				insertAccessLog(newAAID,DateTime.Now);
 			}catch(Exception ex){
@@ -170,9 +172,11 @@ namespace SelviNia{
 			}
 			
 		}
-		public void updateRunnum(Runnum runnumber){
+		// Stores the new count only while the backend still holds the one it was read from, so that no
+		// two logins take the same number; gives the backend's answer (NotFound when it had changed).
+		public System.Net.HttpStatusCode updateRunnum(Runnum runnumber){
 			try{
-				String resource = "/runnum";
+				String resource = "/runnum?filter=count%3D%22" + (runnumber.count - 1) + "%22";
 				
 				object[] obj =  RequestService.serveRequest(resource, RestSharp.Method.PUT);
 				
@@ -181,13 +185,14 @@ namespace SelviNia{
 
 				request.AddBody(runnumber);
 				
-				client.ExecuteAsync(request, response => {
-					updateRunnumCallback(response);	
-				});
+				IRestResponse response = client.Execute(request);
+				updateRunnumCallback(response);
+				return response.StatusCode;
 				
 			}catch(Exception ex){
 				Debug.Log(ex.StackTrace);
 				requestCompleted = true;
+				return 0;
 			}
 		}
 		public void updateRunnumCallback(IRestResponse response){
@@ -271,9 +276,14 @@ namespace SelviNia{
 				throw ex;
 			 }
 	    }
+		// The login is reported only once the backend has stored the member.
 		public void insertMemberCallback(IRestResponse response){
 			Debug.Log("insertMemberCallback " + response.Content);
-			
+			if (response.StatusCode != System.Net.HttpStatusCode.OK){
+				ServiceInit.member = null;
+				result = null;
+			}
+			requestCompleted = true;
 		}
 		
 		public static string generaterCheckDigit(string idWithoutCheckdigit){

@@ -84,7 +84,7 @@ namespace SelviNia{
 				if (response.StatusCode != System.Net.HttpStatusCode.OK){
 					result = new AAResult();
 					result.value.Add("Status", "Failed");
-					result.value.Add("Error", response.ErrorMessage);	
+					result.value.Add("Error", response.ErrorMessage ?? response.StatusDescription);	
 					requestCompleted = true;
 					return;
 				}
@@ -116,7 +116,7 @@ namespace SelviNia{
 						aaid = member.aaid;
 
                         bool needUpdate= false;
-                        if ((member.appid == null) || !member.appid.Contains(appid)){
+                        if ((member.appid == null) || Array.IndexOf(member.appid.Split(','), appid) < 0){
                             member.appid = StringUtil.appendString(member.appid,appid,",");
                             needUpdate = true;
                         }

@@ -89,7 +89,7 @@ namespace SelviNia{
 				if (response.StatusCode != System.Net.HttpStatusCode.OK){
 					result = new AAResult();
 					result.value.Add("Status", "Failed");
-					result.value.Add("Error", response.ErrorMessage);
+					result.value.Add("Error", response.ErrorMessage ?? response.StatusDescription);
 					requestCompleted = true;
 					return;
 				}
@@ -158,7 +158,11 @@ namespace SelviNia{
 				obj.id = "1";
 				obj.count = runNumber;
 				
-				updateRunNum(obj);
+				if (updateRunNum(obj) == System.Net.HttpStatusCode.NotFound){
+					// Another sign-up took this number after it was read: read the count again.
+					getRunNum();
+					return;
+				}
 				
 				this.chkdigit = generateCheckDigit(this.deviceId).ToString();
 
@@ -195,8 +199,6 @@ namespace SelviNia{
 					membersource = MEMBER_SOURCE_STR
 				};
 				
-				requestCompleted = true;
-				
 				insertMember();
 				insertAccessLog();
 			}catch(Exception ex){
@@ -208,9 +210,11 @@ namespace SelviNia{
 			}
 			
 		}
-		public void updateRunNum(Runnum obj){
+		// Stores the new count only while the backend still holds the one it was read from, so that no
+		// two sign-ups take the same number; gives the backend's answer (NotFound when it had changed).
+		public System.Net.HttpStatusCode updateRunNum(Runnum obj){
 			try{
-				string resource = "/runnum";
+				string resource = "/runnum?filter=count%3D%22" + (obj.count - 1) + "%22";
 				
 				object[] objx = RequestService.serveRequest(resource, RestSharp.Method.PUT);
 				
@@ -219,9 +223,9 @@ namespace SelviNia{
 				
 				request.AddBody(obj);
 				
-				client.ExecuteAsync(request, response => {
-					updateRunNumCallback(response);	
-				});
+				IRestResponse response = client.Execute(request);
+				updateRunNumCallback(response);
+				return response.StatusCode;
 				
 			}catch(Exception ex){
 				Debug.Log(ex.StackTrace);
@@ -229,6 +233,7 @@ namespace SelviNia{
 				result.value.Add("Status", "Failed");
 				result.value.Add("Error", "Error:" + ex.StackTrace);	
 				requestCompleted = true;
+				return 0;
 			}
 		}
 		public void updateRunNumCallback(IRestResponse response){
@@ -257,10 +262,22 @@ namespace SelviNia{
 				
 			}catch(Exception ex){
 				Debug.Log(ex.StackTrace);
+				result = new AAResult();
+				result.value.Add("Status", "Failed");
+				result.value.Add("Error", "Error:" + ex.StackTrace);	
+				requestCompleted = true;
 			}
 		}
+		// The sign-up is reported only once the backend has stored the member.
 		public void insertMemberCallback(IRestResponse response){
 			Debug.Log("insertMemberCallback " + response.Content);
+			if (response.StatusCode != System.Net.HttpStatusCode.OK){
+				ServiceInit.member = null;
+				result = new AAResult();
+				result.value.Add("Status", "Failed");
+				result.value.Add("Error", response.ErrorMessage ?? response.StatusDescription);
+			}
+			requestCompleted = true;
 		}
 		
 		public void insertAccessLog(){

@@ -2,7 +2,8 @@
 // small HTTP server on loopback with in-memory tables member, runnum and access_log. POST /session
 // takes the Login class and answers a session id; each table answers GET (with
 // filter=field="value" AND field="value") as {"record":[...]}, inserts the body on POST and updates
-// the row with the same key on PUT, for requests that carry a valid X-Session-Token.
+// the row with the same key on PUT (only while it matches the filter, when one is given), for
+// requests that carry a valid X-Session-Token.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -107,7 +108,7 @@ public class AccountServer
 		{
 			JsonObject changes = JsonNode.Parse (body).AsObject ();
 			string key = keys[table];
-			JsonObject row = rows.Find (found => (string)found[key] == (string)changes[key]);
+			JsonObject row = rows.Find (found => (string)found[key] == (string)changes[key] && Matches (found, filter));
 			if (row == null) return 404;
 			foreach (KeyValuePair<string, JsonNode> change in changes.ToList ()) row[change.Key] = change.Value?.DeepClone ();
 			record = new List<JsonObject> { row };
