@@ -66,20 +66,20 @@ public class GameController : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("canchecknow") == 0)
 		{
 			beforeclear = 0;
-			foreach (GameObject tempgameobject in numbers)
+			foreach (GameObject piece in numbers)
 			{
 				// A piece is correct when its name equals its parent slot's name. Otherwise it
 				// gets a wrong marker unless it already has more than one child.
-				if (tempgameobject.name == tempgameobject.transform.parent.name)
+				if (piece.name == piece.transform.parent.name)
 				{
 					beforeclear++;
 				}
-				else if (tempgameobject.transform.childCount <= 1)
+				else if (piece.transform.childCount <= 1)
 				{
-					GameObject gos = Instantiate(wrong, tempgameobject.transform.position, tempgameobject.transform.rotation) as GameObject;
+					GameObject marker = Instantiate(wrong, piece.transform.position, piece.transform.rotation) as GameObject;
 					// The marker is 1.1 times the slot's scale, e.g. a slot scale of 2 gives 2.2.
-					gos.transform.localScale = new Vector3 (1.1f * (tempgameobject.transform.parent as Transform).gameObject.transform.localScale.x, 1.1f * (tempgameobject.transform.parent as Transform).gameObject.transform.localScale.y,1.1f * (tempgameobject.transform.parent as Transform).gameObject.transform.localScale.z);
-					gos.transform.parent = tempgameobject.transform;
+					marker.transform.localScale = new Vector3 (1.1f * piece.transform.parent.localScale.x, 1.1f * piece.transform.parent.localScale.y,1.1f * piece.transform.parent.localScale.z);
+					marker.transform.parent = piece.transform;
 					
 			}
 			}
@@ -99,15 +99,15 @@ public class GameController : MonoBehaviour {
 		}
 
 
-		foreach (GameObject temp in numberImages)
+		foreach (GameObject numberImage in numberImages)
 		{
 			if (time <= 3)
 			{
-				temp.SetActive(false);
+				numberImage.SetActive(false);
 			}
 			else
 			{
-				temp.SetActive(true);
+				numberImage.SetActive(true);
 			}
 		}
 
@@ -128,7 +128,7 @@ public class GameController : MonoBehaviour {
 		{
 			for (int i = 0; i < gone.Length; i++)
 			{
-				gone[i].gameObject.SetActive (false);
+				gone[i].SetActive (false);
 			}
 			if (totaptime >= 0)
 			{
@@ -162,12 +162,12 @@ public class GameController : MonoBehaviour {
 		{
 			for (int i = 0; i < allwrong.Length; i++)
 			{
-				Destroy (allwrong[i].gameObject);
+				Destroy (allwrong[i]);
 			}
 
 			for (int i = 0; i < numbers.Length; i++)
 			{
-				Destroy (numbers[i].gameObject);
+				Destroy (numbers[i]);
 			}
 			stop = false;
 			time = storeTime;
@@ -180,7 +180,7 @@ public class GameController : MonoBehaviour {
 			beforeclear = 0;
 			for (int i = 0; i < gone.Length; i++)
 			{
-				gone[i].gameObject.SetActive (true);
+				gone[i].SetActive (true);
 			}
 			addscore.text = " ";
 			end = false;
