@@ -64,12 +64,12 @@ namespace SelviNia{
 			try{
 				JsonDeserializer des = new JsonDeserializer();
 
-				RecordMember result = des.Deserialize<RecordMember>(response);
+				RecordMember records = des.Deserialize<RecordMember>(response);
 				
 				Member member=null;
 				
-				if ((result!=null) && (result.record != null) && (result.record.Count > 0)){
-					member = result.record[0];	
+				if ((records!=null) && (records.record != null) && (records.record.Count > 0)){
+					member = records.record[0];	
 				}
 				
 				if ((member!= null) && (member.deviceid!= null) && (member.aaid!= null)){
@@ -92,7 +92,7 @@ namespace SelviNia{
 					insertAccessLog(member.aaid,DateTime.Now);
 
 				}else{
-					getRunnerNumber();	
+					getRunNum();	
 				}
 				
 			}catch(Exception ex){
@@ -101,7 +101,7 @@ namespace SelviNia{
 			}
 		}
 		
-		public void getRunnerNumber(){
+		public void getRunNum(){
 			try{
 				string resource = "/runnum";
 				
@@ -111,7 +111,7 @@ namespace SelviNia{
 				RestRequest request = (RestRequest)obj[1];
 				
 				client.ExecuteAsync(request, response => {
-					getRunnerCallback(response);	
+					getRunNumCallback(response);	
 				});
 				
 			}catch(Exception ex){
@@ -119,26 +119,26 @@ namespace SelviNia{
 				requestCompleted = true;
 			}
 		}
-		public void getRunnerCallback(IRestResponse response){
+		public void getRunNumCallback(IRestResponse response){
 			try{
 				JsonDeserializer des = new JsonDeserializer();
 
-				RecordRunnum result = des.Deserialize<RecordRunnum>(response);
+				RecordRunnum records = des.Deserialize<RecordRunnum>(response);
 			
-				Runnum obj = result.record[0];
+				Runnum obj = records.record[0];
 			
-				int runNumber = Convert.ToInt32(obj.count)+1;
+				int runNumber = obj.count+1;
 			
 				obj.id = "1";
 				obj.count = runNumber;
 			
 				if (updateRunnum(obj) == System.Net.HttpStatusCode.NotFound){
 					// Another login took this number after it was read: read the count again.
-					getRunnerNumber();
+					getRunNum();
 					return;
 				}
 			
-				string checkDigit = generaterCheckDigit(this.deviceId).ToString();
+				string checkDigit = generateCheckDigit(this.deviceId);
 
 				string newAAID = checkDigit + runNumber.ToString();
 				
@@ -238,8 +238,6 @@ namespace SelviNia{
 				accessLog.appid = this.appId;
 				accessLog.deviceid = this.deviceId;
 				
-				accessLog.platform = string.Empty;
-				
 				accessLog.platform = "ANDROID";
 				
 				request.AddBody(accessLog);
@@ -286,13 +284,9 @@ namespace SelviNia{
 			requestCompleted = true;
 		}
 		
-		public static string generaterCheckDigit(string idWithoutCheckdigit){
+		public static string generateCheckDigit(string idWithoutCheckdigit){
 
-			System.Random _rdm = new System.Random(); 
-
-			string sCheckDigit = _rdm.Next(1000).ToString("D3");
-
-		    return sCheckDigit;
+			return new System.Random().Next(1000).ToString("D3");
 		}
 		
 	}

@@ -183,8 +183,6 @@ namespace SelviNia{
 				accessLog.appid = this.appid;
 				accessLog.deviceid = this.deviceId;
 				
-				accessLog.platform = string.Empty;
-				
 				accessLog.platform = "ANDROID";
 				
 				request.AddBody(accessLog);

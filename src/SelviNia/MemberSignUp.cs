@@ -149,11 +149,11 @@ namespace SelviNia{
 			try{
 				JsonDeserializer des = new JsonDeserializer();
 
-				RecordRunnum result = des.Deserialize<RecordRunnum>(response);
+				RecordRunnum records = des.Deserialize<RecordRunnum>(response);
 				
-				Runnum obj = result.record[0];
+				Runnum obj = records.record[0];
 				
-				int runNumber = Convert.ToInt32(obj.count)+1;
+				int runNumber = obj.count+1;
 				
 				obj.id = "1";
 				obj.count = runNumber;
@@ -164,7 +164,7 @@ namespace SelviNia{
 					return;
 				}
 				
-				this.chkdigit = generateCheckDigit(this.deviceId).ToString();
+				this.chkdigit = generateCheckDigit(this.deviceId);
 
 				this.aaid = this.chkdigit + runNumber.ToString();
 				
@@ -212,16 +212,16 @@ namespace SelviNia{
 		}
 		// Stores the new count only while the backend still holds the one it was read from, so that no
 		// two sign-ups take the same number; gives the backend's answer (NotFound when it had changed).
-		public System.Net.HttpStatusCode updateRunNum(Runnum obj){
+		public System.Net.HttpStatusCode updateRunNum(Runnum runnumber){
 			try{
-				string resource = "/runnum?filter=count%3D%22" + (obj.count - 1) + "%22";
+				string resource = "/runnum?filter=count%3D%22" + (runnumber.count - 1) + "%22";
 				
-				object[] objx = RequestService.serveRequest(resource, RestSharp.Method.PUT);
+				object[] obj = RequestService.serveRequest(resource, RestSharp.Method.PUT);
 				
-				IRestClient client = (RestSharp.RestClient)objx[0];
-				RestRequest request = (RestRequest)objx[1];
+				IRestClient client = (RestSharp.RestClient)obj[0];
+				RestRequest request = (RestRequest)obj[1];
 				
-				request.AddBody(obj);
+				request.AddBody(runnumber);
 				
 				IRestResponse response = client.Execute(request);
 				updateRunNumCallback(response);
@@ -296,8 +296,6 @@ namespace SelviNia{
 				accessLog.appid = this.appid;
 				accessLog.deviceid = this.deviceId;
 				
-				accessLog.platform = string.Empty;
-				
 				accessLog.platform = "ANDROID";
 				
 				request.AddBody(accessLog);
@@ -316,11 +314,7 @@ namespace SelviNia{
 		
 		public static string generateCheckDigit(string idWithoutCheckdigit){
 			
-			System.Random _rdm = new System.Random();
-			
-			string sCheckDigit = _rdm.Next(1000).ToString("D3");
-			
-		    return sCheckDigit;
+			return new System.Random().Next(1000).ToString("D3");
 		}
 	}
 }
