@@ -18,7 +18,7 @@ public class Inventory : MonoBehaviour, IHasChanged {
 	
 	public void HasChanged ()
 	{
-		System.Text.StringBuilder builder = new System.Text.StringBuilder();
+		StringBuilder builder = new StringBuilder();
 		builder.Append ("   -   ");
 		// Each slot's piece is its first child.
 		for (int i = 0; i < slots.childCount; i++)

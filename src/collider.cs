@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.UI;
 
 /// <summary>
 /// Bin: destroys any piece marked "throw" when it enters this trigger.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.UI;
 
 /// <summary>
 /// Sets "setcolor" to "white" at start, then to "blue" while a piece named "1" stays inside this

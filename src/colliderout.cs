@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.UI;
 
 /// <summary>
 /// Resets "setcolor" to "white" when a number piece leaves this trigger.
